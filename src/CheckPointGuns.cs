@@ -76,5 +76,6 @@ public class CheckPointGuns : MonoBehaviour
 
     public void HideCheckPointGun()
     {
+        CurrentGunObj.SetActive(false);
     }
 }

@@ -4,10 +4,11 @@ using System.Collections;
 public class EnemyCopterScript : EnemyScript
 {
     public ParticleEmitter particles;
+    public AudioSource crashAudio;
 
     /// <summary>
     /// Spins three full turns (1080°) while dropping to y = -10 over 3 s. The death sound and
-    /// particles start at the 2 s mark, and the base death sound is not used.
+    /// particles start at the 2 s mark with the crash sound, and the base death sound is not used.
     /// </summary>
     public override void playDeathAnimation()
     {
@@ -25,6 +26,11 @@ public class EnemyCopterScript : EnemyScript
         yield return new WaitForSeconds(2f);
         Methods.playSound(deathSound);
         particles.emit = true;
+    }
+
+    private void crashSound()
+    {
+        Methods.playSound(crashAudio);
     }
 
     public override void OnStartingFire()

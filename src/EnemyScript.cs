@@ -363,7 +363,7 @@ public class EnemyScript : MonoBehaviour
 
     /// <summary>
     /// Counts the spawn, copies the spawn data and starts the movement loop for the current mission
-    /// type.
+    /// type: toward the player in Stand and Deliver, toward the exit in Point A to B.
     /// </summary>
     public void onSpawn(EnemyDO pData, Transform exitTransform)
     {
@@ -416,6 +416,8 @@ public class EnemyScript : MonoBehaviour
                     }
                     break;
                 case LevelData.MissionType.PointAtoB:
+                    this.exitTransform = exitTransform;
+                    target = exitTransform.gameObject;
                     if (self != null)
                     {
                         self.enabled = true;
@@ -630,7 +632,8 @@ public class EnemyScript : MonoBehaviour
 
     }
     /// <summary>
-    /// Counts the enemy out of the scene and notifies listeners.
+    /// Counts the enemy out of the scene, notifies listeners and takes the enemy out of the scene,
+    /// which also ends the loop that called this.
     /// </summary>
     private void PABRecycle()
     {
@@ -639,6 +642,7 @@ public class EnemyScript : MonoBehaviour
             OnEnemyExit();
         }
         LMC.totalEnemyUnitsInScene--;
+        gameObject.SetActive(false);
     }
 
 
@@ -647,6 +651,7 @@ public class EnemyScript : MonoBehaviour
         if (myData.health > 0)
         {
             float healthPerc = myData.health / MAX_HEALTH;
+            healthBar.transform.localScale = new Vector3(healthPerc, healthBar.transform.localScale.y, healthBar.transform.localScale.z);
         }
         
     }

@@ -296,6 +296,7 @@ public class MouseLook : MonoBehaviour
 	
 	public void updateGunAndRate()
 	{
+		updateGun();
 	}
 	void OnEnable() {
 		canFire = true;
@@ -413,6 +414,8 @@ public class MouseLook : MonoBehaviour
 
     public void SlowThenStopGuns()
     {
+        cg1Sound.Stop();
+        cg2Sound.Play();
     }
 
 	public void onDown()

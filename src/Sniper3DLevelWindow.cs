@@ -1,0 +1,4 @@
+public class Sniper3DLevelWindow
+{
+    public enum LevelType { Campaign, Survival }
+}
