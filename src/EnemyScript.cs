@@ -632,8 +632,8 @@ public class EnemyScript : MonoBehaviour
 
     }
     /// <summary>
-    /// Counts the enemy out of the scene, notifies listeners and takes the enemy out of the scene,
-    /// which also ends the loop that called this.
+    /// Notifies listeners, counts the enemy out of the scene and deactivates it, which also ends
+    /// the loop that called this, so it runs once.
     /// </summary>
     private void PABRecycle()
     {

@@ -62,7 +62,7 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type)
         {
-            foreach (GameObject gameObject in PlayerLoop.objects.ToArray())
+            foreach (GameObject gameObject in PlayerLoop.objects)
             {
                 if (!gameObject.activeInHierarchy)
                     continue;
