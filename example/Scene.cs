@@ -249,7 +249,7 @@ public class Scene
             soldier.RagdollModel = ragdoll;
             soldier.OriginalModel = Make("Model", root.transform);
             foreach (string bone in Bones)
-                Make(bone, soldier.OriginalModel.transform);
+                Make(bone, soldier.OriginalModel.transform).transform.localPosition = ragdoll.transform.FindChild(bone).localPosition;
             if (pab)
                 soldier.onSoldierSpawnPAB(data, exit);
             else

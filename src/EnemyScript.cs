@@ -712,7 +712,7 @@ public class EnemyScript : MonoBehaviour
                     if (isVehical || GetComponent<BossBehaviour>().IsBoss)
                         LMC.g_enemyUnitsRemaining--;
 
-                    if (LMC.currentLevelData.missionType == LevelData.MissionType.PointAtoB)
+                    if (LMC.currentLevelData != null && LMC.currentLevelData.missionType == LevelData.MissionType.PointAtoB)
                     {
                         LMC.totalEnemyUnitsInScene--;
                         Debug.Log("Death Recycle : " + LMC.totalEnemyUnitsInScene);
@@ -767,6 +767,8 @@ public class EnemyScript : MonoBehaviour
     /// </summary>
     private void stopMovement()
     {
+        if (LMC.currentLevelData == null)
+            return;
         switch (LMC.currentLevelData.missionType)
         {
             case LevelData.MissionType.StandAndDeliver:

@@ -102,9 +102,9 @@ public class EnemySoldierScript : EnemyScript {
     }
 
     /// <summary>
-    /// Spawns the ragdoll where the model stands, then copies each same-named ragdoll transform
-    /// onto the original before hiding it. Names must be unique for a one-to-one match. The whole
-    /// enemy is destroyed 80 s later.
+    /// Spawns the ragdoll where the model stands, then copies each same-named transform of the
+    /// original onto the ragdoll, so it takes the model's pose, before hiding the original. Names
+    /// must be unique for a one-to-one match. The whole enemy is destroyed 80 s later.
     /// </summary>
     public void AnimateRagdoll()
     {
@@ -122,8 +122,8 @@ public class EnemySoldierScript : EnemyScript {
             {
                 if (item.name.Equals(item2.name))
                 {
-                    item.position = item2.position;
-                    item.rotation = item2.rotation;
+                    item2.position = item.position;
+                    item2.rotation = item.rotation;
                 }
             }
         }

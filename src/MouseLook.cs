@@ -200,10 +200,9 @@ public class MouseLook : MonoBehaviour
 		TargetX = rotationX;
 		TargetY = rotationY;
 
-		totalEnemyCount = Methods.calculateSum(LMC.currentLevelData.enemyCount);
-
 		if(LMC.currentLevelData != null)
 		{
+			totalEnemyCount = Methods.calculateSum(LMC.currentLevelData.enemyCount);
 			beginScreenObjective.text = LMC.calculateKp(LMC.currentLevelData) + "";
 			d2txt.text = Constants.ResolveTextSize(Constants.Level_Message, 32);
 		}
@@ -552,7 +551,7 @@ public class MouseLook : MonoBehaviour
 		yield return new WaitForSeconds(0.1f);
 		while(Count < 5)
 		{
-			bullets[Count++].gameObject.SetActive(false);
+			bullets[Count++].gameObject.SetActive(true);
 			if(Count == 5)
 			{
 				yield return true;
@@ -593,13 +592,13 @@ public class MouseLook : MonoBehaviour
 
 	private void playReloadSound()
 	{
-		if( (CurrentGun >= 0 && CurrentGun <= 3) || (CurrentGun >= 12 && CurrentGun <= 15))
+		if( (GunSelected >= 0 && GunSelected <= 3) || (GunSelected >= 12 && GunSelected <= 15))
 		{
 			StartCoroutine("PlayDelayedReloadSound");
-		}else if( (CurrentGun >= 4 && CurrentGun <= 7) || (CurrentGun >= 16 && CurrentGun <= 19))
+		}else if( (GunSelected >= 4 && GunSelected <= 7) || (GunSelected >= 16 && GunSelected <= 19))
 		{
 			Methods.playSound(Constants.getAudioFromContainer("AutoReload"));
-		}else if( (CurrentGun >= 8 && CurrentGun <= 11) || ((CurrentGun >= 20 && CurrentGun <= 23)))
+		}else if( (GunSelected >= 8 && GunSelected <= 11) || ((GunSelected >= 20 && GunSelected <= 23)))
 		{
 			Methods.playSound(Constants.getAudioFromContainer("SniperReload"));			
 		}
@@ -833,6 +832,7 @@ public class MouseLook : MonoBehaviour
 				tempY = gesture.DeltaMove.y * (Time.deltaTime * SloMoScale * currentSensitivity) * Speed;
 				rotationX += tempX;
 				rotationY += tempY;
+				rotationY = Mathf.Clamp(rotationY, minimumY, maximumY);
 				Vector3 angleToRotateTo = new Vector3(-rotationY, rotationX, 0);
 				transform.localEulerAngles = angleToRotateTo;
 			}

@@ -25,6 +25,16 @@ public class JobTests : SceneTest
     }
 
     [Fact]
+    public void AMissionStartsAndItsEnemiesDieWithoutLevelData()
+    {
+        LMC.currentLevelData = null;
+        Run("pref GamePlayTutorial 1", "spawn soldier 0 30", "wait 0.1", "fire");
+        Assert.Equal("4", scene.mouseLook.gunBullets.text);
+        Assert.False(Enemy(0).IsAlive);
+        Assert.Equal(new[] { "killed" }, events);
+    }
+
+    [Fact]
     public void DragTurnsTheCameraOrTheZoomSlider()
     {
         Run("wait 0.1", "drag 100 -40");
@@ -177,13 +187,14 @@ public class JobTests : SceneTest
     [Fact]
     public void InPointAtoBAnEnemyHeadsForItsExitAndIsCountedOutOnce()
     {
-        Run("mission pab", "spawn soldier 0 30 20 30", "wait 4");
-        Assert.Equal(new[] { "exit" }, events);
+        Run("mission pab", "spawn soldier 0 30 20 30", "spawn tank 40 30 44 30", "wait 4");
+        Assert.Equal(new[] { "exit", "exit" }, events);
+        Assert.False(Enemy(1).gameObject.activeSelf);
         Assert.False(Enemy(0).gameObject.activeSelf);
         Assert.InRange(Enemy(0).transform.position.x, 14f, 16f);
         Assert.Equal(0, LMC.totalEnemyUnitsInScene);
         Run("wait 2");
-        Assert.Equal(new[] { "exit" }, events);
+        Assert.Equal(new[] { "exit", "exit" }, events);
         Assert.Equal(0, LMC.totalEnemyUnitsInScene);
         Assert.Equal(100f, scene.player.health);
     }
@@ -212,8 +223,13 @@ public class JobTests : SceneTest
     public void ABossKilledWithTargetsLeftFallsAsARagdollPushedAlongTheAim()
     {
         int soldiers = Constants.kill_count_soldier;
-        Run("pref GamePlayTutorial 1", "pref AirGunDamage0 100", "spawn boss 0 20", "spawn tank 40 80", "wait 0.1", "fire");
+        Run("pref GamePlayTutorial 1", "pref AirGunDamage0 100", "spawn boss 0 20", "spawn tank 40 80", "wait 0.1");
         EnemySoldierScript boss = (EnemySoldierScript)Enemy(0);
+        Transform neck = boss.OriginalModel.transform.FindChild("Neck");
+        neck.localRotation = Quaternion.Euler(80, 0, 0);
+        Vector3 pose = neck.forward;
+        Run("fire");
+        Assert.Equal(pose, boss.transform.FindChild("Ragdoll(Clone)").FindChild("Neck").forward);
         Assert.False(boss.IsAlive);
         Assert.False(boss.OriginalModel.activeSelf);
         Assert.Contains(boss.transform.FindChild("Ragdoll(Clone)").GetComponentsInChildren<Rigidbody>(), bone => bone.velocity.z > 0);
