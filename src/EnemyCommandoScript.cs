@@ -16,9 +16,9 @@ public class EnemyCommandoScript : EnemyScript
     {
         onSpawn(pData, null);
     }
-    public void onRocketSpawnPAB(EnemyDO pData, Transform et)
+    public void onRocketSpawnPAB(EnemyDO pData, Transform exitTransform)
     {
-        onSpawn(pData, et);
+        onSpawn(pData, exitTransform);
 
     }
 

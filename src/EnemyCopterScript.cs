@@ -53,9 +53,9 @@ public class EnemyCopterScript : EnemyScript
 
         particles.emit = false;
     }
-    public void onCopterSpawnPAB(EnemyDO pData, Transform et)
+    public void onCopterSpawnPAB(EnemyDO pData, Transform exitTransform)
     {
-        onSpawn(pData, et);
+        onSpawn(pData, exitTransform);
         particles.emit = false;
     }
 

@@ -26,11 +26,11 @@ public class EnemySoldierScript : EnemyScript {
             HeadArea.SetActive(true);
             onSpawn(pData,null);
     }
-    public void onSoldierSpawnPAB(EnemyDO pData, Transform et)
+    public void onSoldierSpawnPAB(EnemyDO pData, Transform exitTransform)
     {
         fireSound.Stop();
         HeadArea.SetActive(true);
-        onSpawn(pData, et);
+        onSpawn(pData, exitTransform);
         
     }
 
@@ -116,14 +116,14 @@ public class EnemySoldierScript : EnemyScript {
         ragdollModelSpawned.transform.position = OriginalModel.transform.position;
         ragdollModelSpawned.transform.rotation = OriginalModel.transform.rotation;
 
-        foreach (var item in originalModel)
+        foreach (var originalBone in originalModel)
         {
-            foreach (var item2 in ragdollModel)
+            foreach (var ragdollBone in ragdollModel)
             {
-                if (item.name.Equals(item2.name))
+                if (originalBone.name.Equals(ragdollBone.name))
                 {
-                    item2.position = item.position;
-                    item2.rotation = item.rotation;
+                    ragdollBone.position = originalBone.position;
+                    ragdollBone.rotation = originalBone.rotation;
                 }
             }
         }

@@ -23,9 +23,9 @@ public class EnemyTankScript : EnemyScript
         onSpawn(pData, null);
         particles.emit = false;
     }
-    public void onTankSpawnPAB(EnemyDO pData, Transform et)
+    public void onTankSpawnPAB(EnemyDO pData, Transform exitTransform)
     {
-        onSpawn(pData, et);
+        onSpawn(pData, exitTransform);
         particles.emit = false;
     }
 
