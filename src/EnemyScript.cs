@@ -243,10 +243,10 @@ public class EnemyScript : MonoBehaviour
 
                             // If the reached target is a live enemy, it is killed with 1000 damage
                             // after a half-second attack animation.
-                            EnemyScript en = target.GetComponent<EnemyScript>();
+                            EnemyScript targetEnemy = target.GetComponent<EnemyScript>();
 
 
-                            if (en != null && en.isAlive) 
+                            if (targetEnemy != null && targetEnemy.isAlive) 
                             {
                                 shouldAnimateRunAutomatically = false;
                                 ModelAnimatorScript anim = GetComponent<ModelAnimatorScript>();
@@ -254,7 +254,7 @@ public class EnemyScript : MonoBehaviour
 
                                 anim.playAnim(ANIMSTATES.Infantry.ATTACK);
                                 yield return new WaitForSeconds(.5f);
-                                en.setDamage(1000, target.transform.position);
+                                targetEnemy.setDamage(1000, target.transform.position);
                                 yield return new WaitForSeconds(.5f);
                                 shouldAnimateRunAutomatically = true;
                             }
@@ -281,7 +281,7 @@ public class EnemyScript : MonoBehaviour
 				{
 					// Any index from 0 to Length-1 can be picked, including the waypoint just
 					// reached.
-					var _target = Targets [UnityEngine.Random.Range (0, Targets.Length)];
+					var waypoint = Targets [UnityEngine.Random.Range (0, Targets.Length)];
 					while(IsAlive)
 					{
 
@@ -290,9 +290,9 @@ public class EnemyScript : MonoBehaviour
                         if (!isAlive)
                             break;
 
-						if (Vector3.Distance (transform.position, _target.transform.position) > targetDistanceThreshold)
+						if (Vector3.Distance (transform.position, waypoint.transform.position) > targetDistanceThreshold)
 						{
-							self.SetDestination (_target.transform.position);
+							self.SetDestination (waypoint.transform.position);
 
 						} else
 						{
@@ -300,7 +300,7 @@ public class EnemyScript : MonoBehaviour
 
 							// Waits 1 to 4 seconds at a waypoint before choosing the next one.
 							yield return new WaitForSeconds(UnityEngine.Random.Range(1.0f,4.0f));
-							_target = Targets [UnityEngine.Random.Range (0, Targets.Length)];
+							waypoint = Targets [UnityEngine.Random.Range (0, Targets.Length)];
 
 						}
 
@@ -340,10 +340,10 @@ public class EnemyScript : MonoBehaviour
                     }
                     else
                     {
-                        EnemyScript en = target.GetComponent<EnemyScript>();
-                        if (en != null && en.isAlive)
+                        EnemyScript targetEnemy = target.GetComponent<EnemyScript>();
+                        if (targetEnemy != null && targetEnemy.isAlive)
                         {
-                            en.setDamage(1000, target.transform.position);
+                            targetEnemy.setDamage(1000, target.transform.position);
                         }
 
                         if (OnStaticTargetReached != null)
@@ -841,8 +841,7 @@ public class EnemyScript : MonoBehaviour
     {
         if (!disableFireEffect)
         {
-            Vector3 lookAtPoint = new Vector3(playerScript.transform.position.x, playerScript.transform.position.y, playerScript.transform.position.z);
-            transform.LookAt(lookAtPoint);
+            transform.LookAt(playerScript.transform.position);
 
             if (MuzzleFlash != null)
             {
