@@ -235,12 +235,12 @@ public class MouseLook : MonoBehaviour
 
 
 
-	void CalculateZoomMin(int Gun) {
-		float recoilControl = 40f;
-		float zoom = PreferenceManager.getAirGunZoom(Gun);
-		float computedZoom = recoilControl * (1f / zoom);
+	void CalculateZoomMin(int gunId) {
+		float widestFOV = 40f;
+		float zoom = PreferenceManager.getAirGunZoom(gunId);
+		float computedZoom = widestFOV * (1f / zoom);
 		minFOV = computedZoom;
-		maxFOV = recoilControl;
+		maxFOV = widestFOV;
 	}
 	
 	private void updateGun()
@@ -382,8 +382,7 @@ public class MouseLook : MonoBehaviour
 			}
 			SkinnedMeshRenderer model = _SniperAnimator.GetComponentInChildren<SkinnedMeshRenderer>();
 			model.enabled = true;
-			Vector3 pos = orignalPosBeforeAnim;
-			Guns.transform.localPosition = pos;
+			Guns.transform.localPosition = orignalPosBeforeAnim;
 			currentSensitivity = noZoomSensitivity;
 			isZoomed = false;
 			camera.fieldOfView = defaultFOV;
