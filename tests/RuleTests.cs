@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules, branches and error paths the jobs rest on.
+/// The rules, branches and error paths the gameplay rests on.
 /// </summary>
 public class RuleTests : SceneTest
 {

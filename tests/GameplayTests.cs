@@ -3,9 +3,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test for each job of the scripts, run from the host's commands.
+/// One test for each thing the scripts do, run from the host's commands.
 /// </summary>
-public class JobTests : SceneTest
+public class GameplayTests : SceneTest
 {
     [Fact]
     public void MissionStartShowsTheSelectedGunAndBeginOpensTheHud()
