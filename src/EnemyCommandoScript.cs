@@ -6,7 +6,7 @@ public class EnemyCommandoScript : EnemyScript
     /// <summary>
     /// Turn rate in degrees per second for RotateTowards, so a half turn takes 0.9 s.
     /// </summary>
-    private const float speed = 200.0f;
+    private const float turnSpeed = 200.0f;
 
     public GameObject gunObject;
 
@@ -70,7 +70,7 @@ public class EnemyCommandoScript : EnemyScript
 
             yield return new WaitForEndOfFrame();
             Quaternion q = Quaternion.LookRotation(getTarget().transform.position - transform.position);
-            transform.rotation = Quaternion.RotateTowards(transform.rotation, q, speed * Time.deltaTime);
+            transform.rotation = Quaternion.RotateTowards(transform.rotation, q, turnSpeed * Time.deltaTime);
             yield return Methods._sync(this);
         }
     }

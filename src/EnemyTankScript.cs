@@ -7,7 +7,7 @@ public class EnemyTankScript : EnemyScript
     /// Replaces the barrel's z scale during the recoil instead of scaling it.
     /// </summary>
     private const float animZ = 1.0f;
-    private const float speed = 200.0f;
+    private const float turnSpeed = 200.0f;
 
     public GameObject tankBarrel;
     public GameObject tankTop;
@@ -65,7 +65,7 @@ public class EnemyTankScript : EnemyScript
 
             yield return new WaitForEndOfFrame();
             Quaternion q = Quaternion.LookRotation(getTarget().transform.position - tankTop.transform.position);
-            tankTop.transform.rotation = Quaternion.RotateTowards(tankTop.transform.rotation, q, speed * Time.deltaTime);
+            tankTop.transform.rotation = Quaternion.RotateTowards(tankTop.transform.rotation, q, turnSpeed * Time.deltaTime);
             yield return Methods._sync(this);
         }
     }
